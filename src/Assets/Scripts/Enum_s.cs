@@ -1,0 +1,3 @@
+public enum itemState { locked, unlocked, current }
+
+public enum gameState { play, win, lose }

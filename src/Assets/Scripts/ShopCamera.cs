@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ShopCamera : MonoBehaviour
+{
+    public float sensitivity;
+    public float speed;
+    [SerializeField] Transform tran;
+
+    Vector3 startPos, startRot;
+
+    void FixedUpdate()
+    {
+        tran.eulerAngles += new Vector3(.0f, -1f) * Time.fixedDeltaTime * 10;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class jsonData
+{
+    public float[] levels;
+    public bool[] colors;
+    public bool[] drones;
+}
