@@ -7,7 +7,7 @@ public class Leaderboards : MonoBehaviour
 {
     [SerializeField] Level[] levelsId;
 
-    string dreamloURL = "http://dreamlo.com/lb/";
+    [SerializeField] string dreamloURL = "http://dreamlo.com/lb/";
 
 
     void Awake()
