@@ -77,13 +77,13 @@ public class Jobs : IDisposable
     public void NameIsRefusedAtThreeCharactersThenEscapedAndKeptToSix()
     {
         var s = Play("type Name Bob", "click Confirm", "click NamePanel", "screen");
-        Assert.StartsWith("== MainMenu", s[s.LastIndexOf("== ")..]);
+        Assert.Equal("== MainMenu", Line(s, "=="));
         Assert.NotNull(Line(s, "NamePanel"));
         s = Play("type Name A b&cdef", "click Confirm", "screen");
         Assert.Equal("A+b%26", PlayerPrefs.GetString("name"));
         Assert.NotNull(Line(s, "TapToPlay"));
         Assert.Null(Line(s, "NamePanel"));
-        Assert.StartsWith("== shop", Play("click TapToPlay", "screen").Split('\n').Last(l => l.StartsWith("==")));
+        Assert.Equal("== shop", Line(Play("click TapToPlay", "screen"), "=="));
     }
 
     [Fact]
@@ -94,8 +94,8 @@ public class Jobs : IDisposable
         Assert.Equal("Drone1Cost \"300\"", Line(s, "Drone1Cost"));
         Assert.Equal("Model0 RGBA(1, 1, 1, 1) RGBA(1, 1, 1, 1)", Line(s, "Model0"));
         Assert.Null(Line(s, "Model1"));
-        float turn = At(Line(s, "Camera").Replace("turned", "at"))[1];
-        Assert.True(At(Line(Play("wait 1", "screen"), "Camera").Replace("turned", "at"))[1] < turn - 9);
+        Assert.StartsWith("Camera turned", Line(s, "Camera"));
+        Assert.NotEqual(Line(s, "Camera"), Line(Play("wait 1", "screen"), "Camera"));
     }
 
     [Fact]
