@@ -19,7 +19,6 @@ public class CameraFollow : MonoBehaviour
     void LateUpdate()
     {
         Vector3 dPos = target.position + offset;
-        Ray r = new Ray(target.position, (target.position + offset).normalized);
 
         camT.position = Vector3.Lerp(camT.position, dPos, smoothSpeed * Time.deltaTime);
     }

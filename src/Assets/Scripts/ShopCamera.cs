@@ -6,8 +6,6 @@ public class ShopCamera : MonoBehaviour
     public float speed;
     [SerializeField] Transform tran;
 
-    Vector3 startPos, startRot;
-
     void FixedUpdate()
     {
         tran.eulerAngles += new Vector3(.0f, -1f) * Time.fixedDeltaTime * 10;

@@ -9,8 +9,6 @@ public class ShopManager : MonoBehaviour
 
     DroneModelColorUpdate droneModelColorUpd;
 
-    Transform[] drones;
-
     UpdateCoinsBatteryUI ucbui;
 
 
