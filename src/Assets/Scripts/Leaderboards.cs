@@ -43,8 +43,7 @@ public class Leaderboards : MonoBehaviour
         if (w.error == null)
         {
             nText.text = tText.text = string.Empty;
-            string textLB = w.text;
-            string[] lines = textLB.Split(Environment.NewLine.ToCharArray());
+            string[] lines = w.text.Split(Environment.NewLine.ToCharArray());
 
             for (int i = 0, loc = lines.Length - 1; i < loc; i++)
             {

@@ -98,7 +98,7 @@ public class LevelSceneManager : MonoBehaviour
 
         bool isCompleted = currentLvl > selectedLvl;
 
-        recordLevelTime.text = isCompleted ? $"{Helper.getData.levels[selectedLvl].ToString("0.000")}" : string.Empty;
+        recordLevelTime.text = isCompleted ? Helper.getData.levels[selectedLvl].ToString("0.000") : string.Empty;
 
     }
 

@@ -27,18 +27,16 @@ public class ShopManager : MonoBehaviour
     void UpdateUI()
     {
         jsonData jd = Helper.getData;
-        bool[] dc = jd.drones;
-        bool[] cc = jd.colors;
 
-        UpdateItems(dc, droneItems, PlayerPrefs.GetInt("currentDrone"));
-        UpdateItems(cc, colorItems, PlayerPrefs.GetInt("currentColor"));
+        UpdateItems(jd.drones, droneItems, PlayerPrefs.GetInt("currentDrone"));
+        UpdateItems(jd.colors, colorItems, PlayerPrefs.GetInt("currentColor"));
     }
 
-    void UpdateItems(bool[] dc, ShopItem[] items, int current)
+    void UpdateItems(bool[] unlocked, ShopItem[] items, int current)
     {
         for (int i = 0; i < items.Length; i++)
         {
-            if (!dc[i])
+            if (!unlocked[i])
             {
                 items[i].itemS = itemState.locked;
             }
