@@ -114,9 +114,9 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    void PlayerMove(bool t)
+    void PlayerMove(bool move)
     {
-        FindObjectOfType<DroneController>().move = t;
+        FindObjectOfType<DroneController>().move = move;
     }
 
     public void UpMove(bool b)

@@ -15,26 +15,26 @@ public class Leaderboards : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    public void UpdateScore(int level, int time, Text t, Text t1)
+    public void UpdateScore(int level, int time, Text nText, Text tText)
     {
         Level l = levelsId[level];
         string adress = dreamloURL + l.privateCode + "/add/" + PlayerPrefs.GetString("name") + '/' + time;
         WWW www = new WWW(adress);
-        StartCoroutine(ShowLeaderBoardsAfterUpdate(www, t, t1, level));
+        StartCoroutine(ShowLeaderBoardsAfterUpdate(www, nText, tText, level));
     }
 
-    IEnumerator ShowLeaderBoardsAfterUpdate(WWW w, Text t, Text t1, int lvl)
+    IEnumerator ShowLeaderBoardsAfterUpdate(WWW w, Text nText, Text tText, int lvl)
     {
         yield return w;
-        ShowLeaderboards(t, t1, lvl);
+        ShowLeaderboards(nText, tText, lvl);
     }
 
-    public void ShowLeaderboards(Text t, Text t1, int lvl)
+    public void ShowLeaderboards(Text nText, Text tText, int lvl)
     {
         string adress = dreamloURL + levelsId[lvl].publicCode + "/pipe-date/5";
         WWW www = new WWW(adress);
 
-        StartCoroutine(showText(t, t1, www));
+        StartCoroutine(showText(nText, tText, www));
     }
 
     IEnumerator showText(Text nText, Text tText, WWW w)
